@@ -1,0 +1,15 @@
+public class Goods
+{
+    public ItemType type;
+    public int itemIdx = -1;
+    public string iapId = "";
+    public bool isBuy;
+
+    public Goods(ItemType type, int itemIdx, string iapId, bool isBuy)
+    {
+        this.type = type;
+        this.itemIdx = itemIdx;
+        this.iapId = iapId;
+        this.isBuy = isBuy;
+    }
+}
