@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DalsaFen;
 
 public class GameData
 {
@@ -36,13 +35,13 @@ public class GameData
 
     public void isShowEvalute()
     {
-        if (PlayerPrefs.GetInt("isEvalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
+        if (PlayerPrefs.GetInt("Evalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
         {
             if (GameTime > 2)
             {
                 GameTime = 0;
                 LorroFenUIManager.instance.ShowLorroFenEvalute(GameObject.Find("Canvas").transform);
-                PlayerPrefs.SetString("EvaluteTime",System.DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss"));
+                PlayerPrefs.SetString("EvaluteTime",System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
             }
             else
             {
@@ -53,14 +52,14 @@ public class GameData
 
     public void AddGoldNum(int num)
     {
-        int goldNum = PlayerPrefs.GetInt("goldnum");
+        int goldNum = PlayerPrefs.GetInt("GoldNum");
         goldNum += num;
-        PlayerPrefs.SetInt("goldnum", goldNum);
+        PlayerPrefs.SetInt("GoldNum", goldNum);
     }
 
     public int GetGoldNum()
     {
-        return PlayerPrefs.GetInt("goldnum");
+        return PlayerPrefs.GetInt("GoldNum");
     }
 
     private bool CalculateTime(string time)
