@@ -302,14 +302,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
         public void Play() { PlayDelayed(0); }
-        public void PlayDelayed(float delay)
-        {
-            isPlaying = true;
-            Debug.Log("sound: " + clip.name + (loop ? " (loop)" : ""));
-        }
-        public void Stop() { isPlaying = false; }
+        public void PlayDelayed(float delay) { Debug.Log("sound: " + clip.name + (loop ? " (loop)" : "")); }
+        public void Stop() { }
     }
 
     public class Animator : Component
@@ -356,7 +351,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Chinese, ChineseSimplified, English }
 
     // The game's target is a phone, so the ad and billing code runs through the bridges' stand-ins.
