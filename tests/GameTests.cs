@@ -132,7 +132,7 @@ public class GameTests
         Vector3 start = food.position;
         Play("drag " + PathOf(food) + " " + PathOf(cell), "wait 0.3");
         Assert.False(cell.Find("main").gameObject.activeSelf);
-        Assert.Equal(start.ToString(), food.position.ToString());
+        Assert.Equal(start, food.position);
         int n = 4, index = int.Parse(cell.name);
         Transform[] clashing = Board().Find("board").Cast<Transform>().Where(c => SpriteOf(c.Find("main")) == SpriteOf(food.Find("main"))
             && (int.Parse(c.name) / n == index / n || int.Parse(c.name) % n == index % n)).ToArray();
@@ -156,7 +156,7 @@ public class GameTests
         PlayThreeBoards();
         Vector3 start = Find("Canvas/dishes/1/main").transform.position;
         Play("drag Canvas/dishes/1/main Canvas/desk");
-        Assert.Equal(start.ToString(), Find("Canvas/dishes/1/main").transform.position.ToString());
+        Assert.Equal(start, Find("Canvas/dishes/1/main").transform.position);
         for (int i = 1; i < 4; i++)
         {
             Play("drag Canvas/dishes/" + i + "/main Canvas/drgon/Animation/mouth", "wait 1.5");
