@@ -18,7 +18,7 @@ public class EggCon : MonoBehaviour
 
     public void BuyEggClcik(Button button)
     {
-        if (PlayerPrefs.GetInt("GoldNum") >= coinNum)
+        if (PlayerPrefs.GetInt("egg_" + gameObject.transform.name) != 1 && PlayerPrefs.GetInt("GoldNum") >= coinNum)
         {
             GenerateLight(button.transform.position);
             int goldNum = PlayerPrefs.GetInt("GoldNum");

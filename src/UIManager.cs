@@ -20,7 +20,7 @@ public class UIManager
     {
         GameObject go = Object.Instantiate(Resources.Load<GameObject>(prefabPath));
         go.name = go.name.Replace("(Clone)", "");
-        go.transform.SetParent(parent);
+        go.transform.SetParent(parent, false);
         go.transform.localScale = Vector3.one;
         return go;
     }

@@ -212,9 +212,13 @@ namespace UnityEngine
             return found;
         }
 
-        public void SetParent(Transform newParent)
+        public void SetParent(Transform newParent) { SetParent(newParent, true); }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
+            Vector3 world = position;
             Attach(newParent);
+            if (worldPositionStays) position = world;
             Engine.Wake(gameObject);
         }
 

@@ -180,6 +180,9 @@ public class GameTests
         Assert.Equal("3", TextOf("Canvas/gold/txt_goldnum"));
         Play("click Canvas/eggs/egg1/egg");
         Assert.Equal("0", TextOf("Canvas/gold/txt_goldnum"));
+        GameData.Instance.AddGoldNum(3);
+        Play("click Canvas/eggs/egg1/egg");
+        Assert.Equal(3, GameData.Instance.GetGoldNum());
         Assert.Equal(1, Find("Canvas/lightparent").transform.childCount);
         Play("wait 2.1");
         Assert.NotNull(Find("Canvas/eggs/egg1/main"));
@@ -239,8 +242,9 @@ public class GameTests
     {
         Play("click Canvas/btn_hard");
         Assert.True(Logged("toast: 即将开放，敬请期待"));
+        Find("Canvas").transform.position = new Vector3(6.4f, 3.6f, 0);
         Play("switch pay_estimate on", "switch incentive_ad_2 on", "click Canvas/btn_hard");
-        Assert.NotNull(Find("Canvas/UI_normalshop"));
+        Assert.Equal(Vector3.zero, Find("Canvas/UI_normalshop").transform.localPosition);
         Play("click Canvas/UI_normalshop/btn_quit", "switch pay_estimate off", "click Canvas/btn_hard");
         Assert.NotNull(Find("Canvas/RewardAD"));
         Play("click Canvas/RewardAD/btn_quit", "switch pay_estimate on", "switch incentive_ad_2 off", "click Canvas/btn_hard");
