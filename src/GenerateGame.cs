@@ -57,7 +57,7 @@ public class GenerateGame : MonoBehaviour
     {
         foreach (Transform child in DragTrans)
         {
-            child.GetComponent<UGUIDrag>().OnEndDragAction += new Action<UGUIDrag, UnityEngine.EventSystems.PointerEventData>(OnEndDrag);
+            child.GetComponent<UGUIDrag>().OnEndDragAction += OnEndDrag;
         }
     }
 
@@ -68,13 +68,13 @@ public class GenerateGame : MonoBehaviour
         {
             eachDistance.Add(rightAnswer[i], Vector3.Distance(sd.transform.position, chooseTrans.Find(rightAnswer[i].ToString()).position));
         }
-        KeyValuePair<int, float> mindTrans = eachDistance.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => x.Value).First();
-        if (mindTrans.Value < 0.8f && chooseTrans.Find(mindTrans.Key + "/main").GetComponent<Image>().sprite.name == sd.transform.Find("main").GetComponent<Image>().sprite.name)
+        KeyValuePair<int, float> nearest = eachDistance.OrderBy(x => x.Value).First();
+        if (nearest.Value < 0.8f && chooseTrans.Find(nearest.Key + "/main").GetComponent<Image>().sprite.name == sd.transform.Find("main").GetComponent<Image>().sprite.name)
         {
             AudioPlayer.Instance.PlaySound(GameData.Instance.GetRandomRightSound());
-            chooseTrans.Find(mindTrans.Key + "/main").gameObject.SetActive(true);
-            chooseTrans.Find(mindTrans.Key + "").GetComponent<Image>().sprite= Resources.Load<Sprite>("Image/"+gameType+"/food_box");
-            rightAnswer.Remove(mindTrans.Key);
+            chooseTrans.Find(nearest.Key + "/main").gameObject.SetActive(true);
+            chooseTrans.Find(nearest.Key + "").GetComponent<Image>().sprite= Resources.Load<Sprite>("Image/"+gameType+"/food_box");
+            rightAnswer.Remove(nearest.Key);
             UIManager.instance.ShowParticle3D(null, sd.transform.position, "Particle/Prefab/Sparkleyellow");
             if (rightAnswer.Count==0)
             {
@@ -89,10 +89,10 @@ public class GenerateGame : MonoBehaviour
                 }, 2);
             }
         }
-        else if(mindTrans.Value < 2f)
+        else if(nearest.Value < 2f)
         {
             AudioPlayer.Instance.PlaySound("wrong1");
-            int row = mindTrans.Key / column;
+            int row = nearest.Key / column;
             for (int i = row * column; i < (row + 1) * column; i++)
             {
                 if (chooseTrans.Find(i + "/main").GetComponent<Image>().sprite.name == sd.transform.Find("main").GetComponent<Image>().sprite.name)
@@ -100,7 +100,7 @@ public class GenerateGame : MonoBehaviour
                     chooseTrans.Find(i + "/main").DOScale(1.2f, 0.5f).SetLoops(2, LoopType.Yoyo);
                 }
             }
-            for (int i = mindTrans.Key % column; i < column * column; i += column)
+            for (int i = nearest.Key % column; i < column * column; i += column)
             {
                 if (chooseTrans.Find(i + "/main").GetComponent<Image>().sprite.name == sd.transform.Find("main").GetComponent<Image>().sprite.name)
                 {
@@ -114,19 +114,19 @@ public class GenerateGame : MonoBehaviour
 
     private void GenerateDrag()//随机生成四个需要拖拽TEx
     {
-        List<string> aswerTexs = new List<string>();
+        List<string> answerTexs = new List<string>();
         for (int i=0;i<4;i++)
         {
             int randomNum = UnityEngine.Random.Range(0, allchooseTex.Count);
             DragTrans.Find(i + "/main").GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/" + GameData.Instance.gameType + "/" + allchooseTex[randomNum]);
-            aswerTexs.Add(allchooseTex[randomNum]);
+            answerTexs.Add(allchooseTex[randomNum]);
             allchooseTex.Remove(allchooseTex[randomNum]);
             
         }
         while (rightAnswer.Count < GameData.Instance.chooseNum)
         {
             int randomNum = UnityEngine.Random.Range(0, column * column);
-            if (aswerTexs.Contains(chooseTrans.Find(randomNum + "/main").GetComponent<Image>().sprite.name)&&!rightAnswer.Contains(randomNum))
+            if (answerTexs.Contains(chooseTrans.Find(randomNum + "/main").GetComponent<Image>().sprite.name)&&!rightAnswer.Contains(randomNum))
             {
                 rightAnswer.Add(randomNum);
                 chooseTrans.Find(randomNum + "").GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/" + gameType + "/food_empty");
@@ -138,34 +138,34 @@ public class GenerateGame : MonoBehaviour
 
     private void GenerateRandomGame()//生成随机关卡
     {
-        List<string> random = new List<string>();
+        List<string> tiles = new List<string>();
         for (int i = 0; i < column; i++)
         {
             int res = UnityEngine.Random.Range(0, allTex.Count);
-            random.Add(allTex[res]);
+            tiles.Add(allTex[res]);
             allchooseTex.Add(allTex[res]);
             allTex.Remove(allTex[res]);
         }
 
-        List<int> count = new List<int>();
+        List<int> shifts = new List<int>();
         for (int i = 1; i < column; i++)
         {
-            count.Add(i);
+            shifts.Add(i);
         }
         for (int j = 0; j < column-1; j++)
         {
-            int res = UnityEngine.Random.Range(0, count.Count);
+            int res = UnityEngine.Random.Range(0, shifts.Count);
             for (int i = 0; i < column; i++)
             {
-                int TilesNum = (i + count[res]) % column;
-                random.Add(random[TilesNum]);
+                int tileIndex = (i + shifts[res]) % column;
+                tiles.Add(tiles[tileIndex]);
             }
-            count.Remove(count[res]);
+            shifts.Remove(shifts[res]);
         }
 
         for (int i = 0; i < column*column; i++)
         {
-            chooseTrans.Find(i + "/main").GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/"+ GameData.Instance.gameType+"/"+random[i]);
+            chooseTrans.Find(i + "/main").GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/"+ GameData.Instance.gameType+"/"+tiles[i]);
         }
 
 
