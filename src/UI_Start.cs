@@ -46,8 +46,8 @@ public class UI_Start : MonoBehaviour
     public void ParentBtnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
-        GameSettingCon.instance.gameObject.transform.SetParent(GameObject.Find("Canvas").transform);
-        GameSettingCon.instance.gameObject.transform.localScale = new Vector3(1, 1, 1);
+        GameSettingCon.instance.transform.SetParent(GameObject.Find("Canvas").transform);
+        GameSettingCon.instance.transform.localScale = Vector3.one;
         GameSettingCon.instance.GetComponent<RectTransform>().offsetMax = Vector2.zero;
         GameSettingCon.instance.GetComponent<RectTransform>().offsetMin = Vector2.zero;
         GameSettingCon.instance.normalSetting();

@@ -17,7 +17,7 @@ public class UI_normalshop : MonoBehaviour {
         PluginManagerAD.Instance.OnAdIntersitialRewardEvent += SetUnLock;
     }
 
-    private void SetUnLock(Transform chooseTrans)
+    private void SetUnLock(Transform trans)
     {
         this.gameObject.SetActive(false);
         Destroy(gameObject);

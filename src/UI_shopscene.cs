@@ -40,19 +40,19 @@ public class UI_shopscene : MonoBehaviour
         if (GameData.Instance.gameSucceed)
         {
             drgonTrans.Find("Animation").GetComponent<Bones2D.Armature>().animator.CrossFade("wait", 0.01f);
-            drgonTrans.Find("Animation").transform.localPosition = new Vector3(-27, 60, 0);
+            drgonTrans.Find("Animation").localPosition = new Vector3(-27, 60, 0);
             btnTrans.gameObject.SetActive(false);
             for (int i=1;i<4;i++)
             {
                 dishTrans.Find(i + "/main").GetComponent<Image>().sprite = Resources.Load<Sprite>("Image/"+gametype+"/complete/food");
                 dishTrans.Find(i + "").gameObject.SetActive(true);
-                dishTrans.Find(i + "/main").GetComponent<Image>().GetComponent<UGUIDrag>().OnPrevBeginDragAction += BeginDrag;
-                dishTrans.Find(i + "/main").GetComponent<Image>().GetComponent<UGUIDrag>().OnEndDragAction += EndDrag;
+                dishTrans.Find(i + "/main").GetComponent<UGUIDrag>().OnPrevBeginDragAction += BeginDrag;
+                dishTrans.Find(i + "/main").GetComponent<UGUIDrag>().OnEndDragAction += EndDrag;
             }
         }
         else
         {
-            drgonTrans.Find("Animation").transform.DOLocalMoveX(-37f, 2f).OnComplete(() => {
+            drgonTrans.Find("Animation").DOLocalMoveX(-37f, 2f).OnComplete(() => {
                 AudioPlayer.Instance.PlaySound(GameData.Instance.GetDinoSound(), 1, 0);
                 btnTrans.gameObject.SetActive(true);
                 demandTrans.gameObject.SetActive(true);
