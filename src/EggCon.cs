@@ -53,7 +53,7 @@ public class EggCon : MonoBehaviour
         GameObject go = Resources.Load<GameObject>("prefab/light");
         go = Instantiate(go);
         go.transform.SetParent(GameObject.Find("Canvas/lightparent").transform);
-        go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        go.GetComponent<RectTransform>().localScale = Vector3.one;
         go.transform.position = pos;
         go.GetComponent<RectTransform>().DORotateQuaternion(Quaternion.Euler(0, 0, 180), 0.5f).SetLoops(4, LoopType.Incremental).OnComplete(()=> {
             Destroy(go);

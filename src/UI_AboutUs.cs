@@ -5,8 +5,7 @@ public class UI_AboutUs : MonoBehaviour {
 
 	void Start () 
     {
-        bool temp = IapManager.instance.SwitchState("wechat");
-        transform.Find("btn_wechat").gameObject.SetActive(temp);
+        transform.Find("btn_wechat").gameObject.SetActive(IapManager.instance.SwitchState("wechat"));
 	}
     public void WeChatBrnClick(Button button)
     {
@@ -17,8 +16,7 @@ public class UI_AboutUs : MonoBehaviour {
     public void PhoneBrnClick(Button button)
     {
         AudioPlayer.Instance.PlayUIButtonSound();
-        string a = "0000-00000000";
-        Application.OpenURL("tel://" + a);
+        Application.OpenURL("tel://0000-00000000");
     }
     public void MailBrnClick(Button button)
     {
