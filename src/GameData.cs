@@ -31,21 +31,21 @@ public class GameData
     }
     public float designScale;
     public iapType currentIapType;
-    private int GameTime;
+    private int visitCount;
 
     public void isShowEvalute()
     {
         if (PlayerPrefs.GetInt("Evalute") == 0 && CalculateTime(PlayerPrefs.GetString("EvaluteTime")))
         {
-            if (GameTime > 2)
+            if (visitCount > 2)
             {
-                GameTime = 0;
+                visitCount = 0;
                 LorroFenUIManager.instance.ShowLorroFenEvalute(GameObject.Find("Canvas").transform);
                 PlayerPrefs.SetString("EvaluteTime",System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
             }
             else
             {
-                GameTime++;
+                visitCount++;
             }
         }
     }
@@ -70,10 +70,10 @@ public class GameData
             return true;
         }
 
-        TimeSpan timer = DateTime.Now - Convert.ToDateTime(time);
+        TimeSpan elapsed = DateTime.Now - Convert.ToDateTime(time);
 
         
-        if (timer.Days < 1)
+        if (elapsed.Days < 1)
         {
             return false;
         }

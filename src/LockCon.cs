@@ -17,24 +17,24 @@ public class LockCon : MonoBehaviour {
         GetComponent<Button>().onClick.AddListener(() =>
         {
             PluginManagerAD.Instance.currentTrans = this.transform;
-            bool type1 =  IapManager.instance.SwitchState("pay_estimate");
-            bool type2 =  IapManager.instance.SwitchState("incentive_ad_2");
-            if (type1& type2)
+            bool canPay =  IapManager.instance.SwitchState("pay_estimate");
+            bool canWatchAd =  IapManager.instance.SwitchState("incentive_ad_2");
+            if (canPay& canWatchAd)
             {
                 LorroFenUIManager.instance.ShowShop1(GameObject.Find("Canvas").transform);
                 
             }
-            else if (!type1 & type2)
+            else if (!canPay & canWatchAd)
             {
                 LorroFenUIManager.instance.ShowShop2(GameObject.Find("Canvas").transform);
                 
             }
-            else if(type1 && !type2)
+            else if(canPay && !canWatchAd)
             {
                 LorroFenUIManager.instance.ShowShop3(GameObject.Find("Canvas").transform);
                
             }
-            else if (!type1 && !type2)
+            else if (!canPay && !canWatchAd)
             {
                 PluginManager.Instance.ShowHint("即将开放，敬请期待");
             }

@@ -77,8 +77,8 @@ public class PluginManager : MonoBehaviour
         {
             if (m_instance == null)
             {
-                GameObject instanceName = new GameObject("[PluginManager]");
-                return instanceName.AddComponent<PluginManager>();
+                GameObject go = new GameObject("[PluginManager]");
+                return go.AddComponent<PluginManager>();
             }
             return m_instance;
         }

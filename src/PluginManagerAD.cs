@@ -23,8 +23,8 @@ public class PluginManagerAD : MonoBehaviour
         {
             if (m_instance == null)
             {
-                GameObject instanceName = new GameObject("[PluginManagerAD]");
-                return instanceName.AddComponent<PluginManagerAD>();
+                GameObject go = new GameObject("[PluginManagerAD]");
+                return go.AddComponent<PluginManagerAD>();
             }
             return m_instance;
         }
